@@ -1,0 +1,27 @@
+using UnityEngine;
+
+[System.Serializable]
+public class multiDevice_cam : MonoBehaviour {
+public GameObject leftObj;
+	void Start () {
+		float setWidth = 0.5633803f;
+		// Zero is added to both sides, so a screen width of 0 divides to infinity rather than
+		// failing.
+		float baseWidth = ((float)Screen.height+0) / ((float)Screen.width+0);
+		// 1 on a 1136 pixel wide screen, so the threshold below is 50 pixels; on 568 it is 25.
+		float setTestWidth = ((float)Screen.width+0) / 1136;
+
+		Camera.main.orthographicSize= 20;
+		float leftP_y = 200f;
+		// Zooms in by 0.05 each pass until leftObj's screen x drops to the threshold. The position
+		// is read before each shrink, so the loop runs one step past it.
+		while(leftP_y > 50*setTestWidth){
+			leftP_y = GetComponent<Camera>().WorldToScreenPoint(leftObj.transform.position).x;
+			Camera.main.orthographicSize-= 0.05f;
+		}
+	}
+	
+	void Update () {
+
+	}
+}
