@@ -39,6 +39,8 @@ public class GameController : MonoBehaviour {
 	
 	public static int continueTimes;			//コンティニューした回数
 	
+	public static int timeGap;
+	
 	public GameObject nextButtonPrefab;
 	public GameObject pasuseButton;
 	public GameObject congratsPrefab;

@@ -188,6 +188,11 @@ public class bossblock_Behavior : MonoBehaviour
 			Destroy(bullet, 4);
  	}
  	
+	public virtual void baseExplosion ()
+	{
+		baseExplode = true;
+	}
+
 	public virtual void cb_iTweenComplete () {
     }
 

@@ -47,7 +47,7 @@ public class nextButtonScript : MonoBehaviour {
 			pushButtonReadyTimer=0;
 		}
 		if(cursorDisp)	pushButtonReadyTimer+=Time.deltaTime;
-		if(Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Return) ){
+		if(Input.GetButtonDown("Fire1")){
 			// Confirm needs the cursor shown for at least 0.5 seconds, so the press that revealed
 			// it cannot also advance.
 			if(!cursorDisp || pushButtonReadyTimer<0.5f) return;
@@ -57,8 +57,7 @@ public class nextButtonScript : MonoBehaviour {
 		// The map is built once, one second after this screen appears.
 		if(timer>1 && !mapShown)	showWaveMap();
 		
-		// Return also advances after 2 seconds without the cursor, so one press may send nextWave
-		// twice.
+		// Return advances after 2 seconds, with or without the cursor.
 		if(Input.GetKeyDown(KeyCode.Return) && timer>2.0f){
 		if(_GameController.nextButtonSpawned)	GameObject.FindWithTag("GameController").SendMessage("nextWave");
 		}
