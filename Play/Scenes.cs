@@ -396,7 +396,8 @@ public static class Scenes
 	static GameObject Mover11Teki(GameObject parent, Vector3 pos)
 	{
 		var teki = Art("teki_m11", "teki", parent, pos, 1);
-		Add<tekiMoving11>(teki);
+		// Its Start reads player before looking it up, so the scene sets it.
+		Add<tekiMoving11>(teki).player = GameObject.FindWithTag("Player").transform;
 		return teki;
 	}
 
