@@ -248,7 +248,7 @@ public static class Scenes
 
 		// Drops and power-ups.
 		foreach (var n in new[] { "item_rapid", "item_triple", "prize100", "prize200", "prize300", "item" })
-			Add<powerUpItemScript>(Prefab(n, "item", 1));
+			Add<Rigidbody>(Add<powerUpItemScript>(Prefab(n, "item", 1)).gameObject);
 		foreach (var n in new[] { "power_rapid", "power_triple" })
 		{
 			Add<powerIcon_behavior>(Prefab(n, "powerupIcon"));

@@ -234,7 +234,16 @@ public class iTween : MonoBehaviour
 		else
 		{
 			float e = ease(p);
+			float[] last = (float[])cur.Clone();
 			for (int i = 0; i < cur.Length; i++) cur[i] = from[i] + (to[i] - from[i]) * e;
+			// A Move By goes by this frame's step, so other motion (a rigidbody, a script's jump) adds to it.
+			if (kind == Kind.Move && mode == "by")
+			{
+				float[] now = Read(kind, local, transform);
+				for (int i = 0; i < now.Length; i++) now[i] += cur[i] - last[i];
+				Write(kind, local, transform, now);
+				return;
+			}
 		}
 		Write(kind, local, transform, cur);
 	}

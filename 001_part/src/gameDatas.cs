@@ -302,7 +302,7 @@ public class gameDatas : MonoBehaviour
         // Index 6 is never filled, so only slots 1 to 5 hold objects.
         for (; scoreForIntNi <= 6; scoreForIntNi++) Destroy(scoreObj[scoreForIntNi]);
         // The score is padded to five digits. For 1230, "01230" gives num0..num3 = 0,1,2,3, drawn
-        // left to right from x = -2. The rightmost slot always uses numbersPrefab[0]. Prize scores
+        // left to right from x = -2. The rightmost slot shows num4, 0 below the cap. Prize scores
         // change in hundreds.
         var nowScoreStr = nowScore.ToString("00000");
         int num0 = int.Parse(nowScoreStr.Substring(0, 1));
@@ -321,7 +321,7 @@ public class gameDatas : MonoBehaviour
             num0 = 9;
         }
         Vector3 scoreObjXYZ = new Vector3(2, 2, 20);
-        scoreObj[1] = (GameObject) Instantiate(numbersPrefab[0], scoreObjXYZ, Quaternion.identity);
+        scoreObj[1] = (GameObject) Instantiate(numbersPrefab[num4], scoreObjXYZ, Quaternion.identity);
         scoreObj[1].transform.parent = gameObject.transform;
         scoreObjXYZ = new Vector3(1, 2, 20);
         scoreObj[2] = (GameObject) Instantiate(numbersPrefab[num3], scoreObjXYZ, Quaternion.identity);

@@ -40,7 +40,10 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text)
 		{
 			Record(position, text);
-			return Engine.Click.HasValue && position.Contains(Engine.Click.Value - origin);
+			// The first button that takes the click uses it up, so a button drawn after it in the same place does not fire.
+			if (!Engine.Click.HasValue || !position.Contains(Engine.Click.Value - origin)) return false;
+			Engine.Click = null;
+			return true;
 		}
 		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
 
