@@ -179,7 +179,7 @@ namespace Game.Tests
 				minX = Math.Min(minX, boss.transform.position.x);
 				maxX = Math.Max(maxX, boss.transform.position.x);
 				fired |= Count("tekiTama") > 0;
-				foreach (var l in legs) legSway = Math.Max(legSway, Math.Abs(Mathf.LerpAngle(0, l.transform.localEulerAngles.y, 1)));
+				foreach (var l in legs) legSway = Math.Max(legSway, Math.Abs((l.transform.localEulerAngles.y + 180) % 360 - 180));
 			});
 			Assert.True(maxX > 7.5f && minX < -7.5f);
 			Assert.True(fired);
