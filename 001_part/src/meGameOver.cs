@@ -150,7 +150,7 @@ public class meGameOver : MonoBehaviour {
 			
 		}
 		
-		if(pushButtonReady) pushButtonReadyTimer += Time.deltaTime;
+		if(pushButtonReady) pushButtonReadyTimer += Time.unscaledDeltaTime;
 		
 		// CONTINUE
 		if(realJoypad && inputUp > 0){

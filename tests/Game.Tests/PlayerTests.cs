@@ -291,8 +291,11 @@ namespace Game.Tests
 		[Fact]
 		public void UpAndReturnContinueOnlyAfterTheHoldOff()
 		{
+			// The hold-off runs in real time, so keys still work once the game-over freeze stopped time.
 			Field();
 			HitMe();
+			Engine.Run(4);
+			Assert.Equal(0, Time.timeScale);
 			Input.Hold("Up");
 			Engine.Frame();
 			Input.Release("Up");
