@@ -86,8 +86,12 @@ namespace UnityEngine
 			Time.deltaTime = dt;
 			Input.BeginFrame();
 			foreach (var b in behaviours.ToArray()) if (Live(b) && !b.started) Start(b);
-			foreach (var b in behaviours.ToArray()) if (Live(b)) Call(b, "FixedUpdate", null);
-			Physics.Step(dt);
+			if (dt > 0)
+			{
+				// No fixed step while time is stopped: no FixedUpdate, no physics, no triggers.
+				foreach (var b in behaviours.ToArray()) if (Live(b)) Call(b, "FixedUpdate", null);
+				Physics.Step(dt);
+			}
 			foreach (var b in behaviours.ToArray())
 				if (Live(b))
 				{

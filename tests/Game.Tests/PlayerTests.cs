@@ -240,6 +240,9 @@ namespace Game.Tests
 			Assert.Equal(0.3f, Find("gameOverPlane(Clone)").GetComponent<Renderer>().material.color.a, 3);
 			Assert.Equal(0, Time.timeScale);
 			Assert.True(Me.gameOverStop && Shows("MAIN MENU"));
+			int shots = Count("tekiTama");
+			Engine.Run(5);
+			Assert.Equal(shots, Count("tekiTama"));
 			ClickOn("CONTINUE");
 			Engine.Frame();
 			Assert.False(Me.deadFlag);
