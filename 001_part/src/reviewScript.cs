@@ -23,9 +23,10 @@ public class reviewScript
 						}
 						else {
 								plays = PlayerPrefs.GetInt("playTimes");
+								PlayerPrefs.SetInt("playTimes", plays + 1);
 						}
-						// The prompt opens when playTimes exceeds 3 and leaves remainder 1 mod 3,
-						// e.g. 4, 7, 10. Nothing here increments playTimes.
+						// The prompt opens when playTimes exceeds 3 and leaves remainder 1 mod 3:
+						// on the 4th, 7th, 10th... play.
 						int pTimesMod = PlayerPrefs.GetInt("playTimes") % 3;
 						if (PlayerPrefs.GetInt("playTimes") > 3 && pTimesMod == 1) {
 								reviewOpen = true;

@@ -284,19 +284,20 @@ namespace Game.Tests
 			Assert.NotNull(Controller);
 		}
 
-		[Theory]
-		[InlineData(-1, false)]
-		[InlineData(3, false)]
-		[InlineData(4, true)]
-		[InlineData(5, false)]
-		public void ReviewWindow_OpensOnPlays4_7_AndSoOn(int plays, bool open)
+		[Fact]
+		public void ReviewWindow_OpensOnPlays4_7_AndSoOn()
 		{
-			if (plays >= 0) PlayerPrefs.SetInt("playTimes", plays);
-			Engine.BuildScene(Scenes.Review);
-			Engine.Frame();
-			Assert.True(Shows(plays >= 0 ? plays.ToString() : "1"));
-			Assert.Equal(open, Shows("Could you write review about this app?"));
-			Assert.Equal(open, Shows("OK"));
+			for (int play = 1; play <= 7; play++)
+			{
+				// Each play starts the scene on a fresh engine; the saved prefs stay.
+				Engine.Reset();
+				Engine.BuildScene(Scenes.Review);
+				Engine.Frame();
+				bool open = play == 4 || play == 7;
+				Assert.True(Shows(play.ToString()));
+				Assert.Equal(open, Shows("Could you write review about this app?"));
+				Assert.Equal(open, Shows("OK"));
+			}
 		}
 
 		// ---- job 18: cameras ----
