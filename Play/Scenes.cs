@@ -308,7 +308,9 @@ public static class Scenes
 		Prefabs["wave9"] = wave9.gameObject;
 		wave9.tekiPrefab = new[] { Bird("teki_birdUfo", -0.2348995f, 0.01710033f, 0.3078003f), Bird("teki_smallBird", -0.2349014f, -0.064f) };
 
-		var wave10 = Prefabs["wave10"] = Obj("wave10", "gen", holder);
+		// The boss wave: only a child is tagged "gen", so clearing the wave leaves the blocks to blow up on their own.
+		var wave10 = Prefabs["wave10"] = Obj("wave10", null, holder);
+		Obj("gen", "gen", wave10);
 		var boss = Art("boss", "teki", wave10, V(0, 0, 17), 0);
 		Box(boss, V(3, 1, 2));
 		Add<boss_moving>(boss);

@@ -212,10 +212,12 @@ namespace Game.Tests
 
 		// ---- job 16: congratulations ----
 
-		// Clears the boss wave (six hits on the boss) and waits for the congratulations screen.
+		// Clears the boss wave (six hits on the boss) and waits for the congratulations screen; the
+		// player is kept safe from the blocks that drift about as they blow up.
 		static void ClearBoss()
 		{
 			StartWave(10);
+			Datas.ondeadNoCollision = true;
 			var boss = GameObject.Find("boss");
 			for (int i = 0; i < 6; i++) { boss.SendMessage("ApplyDamage", boss.transform.position); Engine.Frame(); }
 			for (int i = 0; i < 90 && GameObject.Find("congrats(Clone)") == null; i++) Engine.Frame();

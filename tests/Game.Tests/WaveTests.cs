@@ -204,11 +204,33 @@ namespace Game.Tests
 			Engine.Frame();
 			Assert.False(boss);
 			Assert.Equal(11, Controller.waveNum);
-			Assert.All(Teki(), b => Assert.True(b.GetComponent<bossblock_Behavior>().baseExplode));
+			var blocks = Teki();
+			Assert.All(blocks, b => Assert.True(b.GetComponent<bossblock_Behavior>().baseExplode));
+			var start = blocks.Select(b => b.transform.position).ToArray();
+			Booms();
 			Engine.Frame();
 			Assert.NotNull(GameObject.Find("congrats(Clone)"));
-			Assert.Null(GameObject.Find("wave10(Clone)"));
+			Assert.Equal(0, Count("gen"));
 			Assert.Null(GameObject.Find("nextButton(Clone)"));
+			// The blocks outlive the wave's clear, jitter, and each goes with an explosion.
+			int booms = Booms(), outlived = blocks.Count(b => b);
+			float moved = 0;
+			Watch(10, () =>
+			{
+				for (int i = 0; i < blocks.Length; i++) if (blocks[i]) moved = Math.Max(moved, Vector3.Distance(start[i], blocks[i].transform.position));
+				booms += Booms();
+			});
+			Assert.True(outlived > blocks.Length / 2 && moved > 1);
+			Assert.Empty(Teki());
+			Assert.Equal(blocks.Length, booms);
+		}
+
+		// Explosion effects made since the last call (each is renamed once counted).
+		static int Booms()
+		{
+			int n = 0;
+			for (GameObject e; (e = GameObject.Find("CFXM_Hit_A Red2(Clone)")) != null; n++) e.name = "counted";
+			return n;
 		}
 
 		// ---- NEXT and the wave's end ----
