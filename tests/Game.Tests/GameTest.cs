@@ -40,6 +40,9 @@ namespace Game.Tests
 			return GameObject.FindWithTag(tag).GetComponent<T>();
 		}
 
+		// Enemy fire and bodies cannot end a long run.
+		protected static void Safe() { Datas.ondeadNoCollision = true; }
+
 		protected static int Count(string tag) { return GameObject.FindGameObjectsWithTag(tag).Length; }
 
 		/// <summary>The game scene "1st", loaded as the start program loads it, with its first frame run.</summary>

@@ -217,7 +217,7 @@ namespace Game.Tests
 		static void ClearBoss()
 		{
 			StartWave(10);
-			Datas.ondeadNoCollision = true;
+			Safe();
 			var boss = GameObject.Find("boss");
 			for (int i = 0; i < 6; i++) { boss.SendMessage("ApplyDamage", boss.transform.position); Engine.Frame(); }
 			for (int i = 0; i < 90 && GameObject.Find("congrats(Clone)") == null; i++) Engine.Frame();

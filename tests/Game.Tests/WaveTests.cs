@@ -452,9 +452,6 @@ namespace Game.Tests
 		// A hit at the target's own position (a centre hit).
 		static void Hit(GameObject go) { go.SendMessage("ApplyDamage", go.transform.position); }
 
-		// Enemy fire cannot end a long run.
-		static void Safe() { Datas.ondeadNoCollision = true; }
-
 		static void KillAll()
 		{
 			for (int i = 0; i < 5 && Count("teki") > 0; i++)
