@@ -398,8 +398,7 @@ public static class Scenes
 	static GameObject Mover11Teki(GameObject parent, Vector3 pos)
 	{
 		var teki = Art("teki_m11", "teki", parent, pos, 1);
-		// Its Start reads player before looking it up, so the scene sets it.
-		Add<tekiMoving11>(teki).player = GameObject.FindWithTag("Player").transform;
+		Add<tekiMoving11>(teki);
 		return teki;
 	}
 

@@ -26,6 +26,6 @@ public class MoveCamera : MonoBehaviour
 		transform.localRotation *= Quaternion.AngleAxis(rotationY, Vector3.left);
 
 		transform.position += transform.forward * moveSpeed * leftTouchPad.position.y;
-		transform.position += transform.right * moveSpeed * leftTouchPad.position.x * lookSpeed;
+		transform.position += transform.right * moveSpeed * leftTouchPad.position.x;
 	}
 }

@@ -341,6 +341,8 @@ public class gameDatas : MonoBehaviour
     {
         lifeCount = 1;
         nowScore = 0;
+        lastScore = 0;
+        displayScore();
         GameObject meObject = GameObject.FindWithTag("Player");
         meObject.transform.localScale = new Vector3(1, 1, 1);
         iTween.ColorFrom(meObject.gameObject, iTween.Hash("r", 0, "g", 1, "b", 0, "time", 3));

@@ -26,6 +26,7 @@ public class moving_VPad : MonoBehaviour {
 				Debug.Log("began");
 				touched_pos = new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y);
 				meXYZ = this.transform.position;
+				moveaddXY = Vector2.zero;
 			}
 			if(Input.GetTouch(0).phase == TouchPhase.Stationary){
 				staying_Pos = new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y);
@@ -36,8 +37,8 @@ public class moving_VPad : MonoBehaviour {
 					moveaddXY.y = (touched_pos.y - staying_Pos.y)/100;
 				}
 			}
-		// Runs whenever a touch exists. y is forced to 0, and moveaddXY keeps its last value
-		// between touches.
+		// Runs whenever a touch exists. y is forced to 0, and moveaddXY starts at zero with each
+		// touch.
 		transform.position = new Vector3(meXYZ.x - moveaddXY.x, 0, meXYZ.z - moveaddXY.y);
 		}
 	}

@@ -20,9 +20,9 @@ public class tekiMoving11 : MonoBehaviour
 	public virtual void Start()
 	{
 		colliding = false;
+		player = GameObject.FindWithTag("Player").transform;
 		newDir();
 		everyStep();
-		player = GameObject.FindWithTag("Player").transform;
 		iTween.RotateTo(gameObject, iTween.Hash("time", (float)1, "y", 20, "easetype", iTween.EaseType.easeInElastic, "looptype", iTween.LoopType.loop));
 	}
 	public virtual void Update()

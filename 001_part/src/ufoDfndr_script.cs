@@ -187,10 +187,10 @@ public class ufoDfndr_script : MonoBehaviour
 			{
 				zcount = -5;
 			}
-			// Once noHitTimer passes 2.9, the dive chance is 1 in (enemies left + 5), or 1 in
-			// enemies left when fewer than 4 remain. With 1 left, Range(0, 1) is always 0, so the
-			// dive never triggers.
-			if (UnityEngine.Random.Range(0, tekiCount + 5 + zcount) == 1)
+			// Once noHitTimer passes 2.9, the dive chance of a bird that is neither falling nor
+			// diving is 1 in (enemies left + 5), or 1 in enemies left when fewer than 4 remain.
+			// With 1 left, Range(0, 1) is always 0, so the dive never triggers.
+			if (!(onFire || kamikaze) && UnityEngine.Random.Range(0, tekiCount + 5 + zcount) == 1)
 			{
 				kamikaze = true;
 				iTween.Stab(gameObject, iTween.Hash("audioclip", kamiFx, "volume", 0.5F, "pitch", 2.0F, "delay", 0.2F));

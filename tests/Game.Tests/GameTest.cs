@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,13 @@ namespace Game.Tests
 		protected static void Safe() { Datas.ondeadNoCollision = true; }
 
 		protected static int Count(string tag) { return GameObject.FindGameObjectsWithTag(tag).Length; }
+
+		// The score as the digit objects under "info" show it, left (x -2) to right (x 2).
+		protected static string Digits()
+		{
+			return string.Concat(Datas.transform.Cast<Transform>().Where(t => t.name.StartsWith("num"))
+				.OrderBy(t => t.position.x).Select(t => t.name[3]));
+		}
 
 		/// <summary>The game scene "1st", loaded as the start program loads it, with its first frame run.</summary>
 		protected static void StartGame()

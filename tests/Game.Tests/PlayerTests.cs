@@ -26,6 +26,10 @@ namespace Game.Tests
 			Engine.BuildScene(Scenes.PadMovers);
 			Drag(10, 0, 10);
 			Assert.Equal(new Vector3(1, 0, 0), Pos("vpad"));
+			// A new touch starts from where the last drag left the pad mover.
+			Input.TouchDown(0, new Vector2(400, 400));
+			Engine.Frame();
+			Assert.Equal(new Vector3(1, 0, 0), Pos("vpad"));
 			// 10 steps of 10 px, 9 px each after the clamp; 640 px span 24 units.
 			Assert.Equal(3.375f, Pos("deltaTouch").x, 3);
 			Assert.Equal(3.375f, Pos("deltaTouchOld").x, 3);
@@ -229,6 +233,7 @@ namespace Game.Tests
 		public void AHitKillsAndContinuingRespawns()
 		{
 			StartWave(1);
+			Datas.nowScore = 120;
 			Engine.Run(0.5f);
 			HitMe();
 			Assert.True(Me.deadFlag);
@@ -247,6 +252,7 @@ namespace Game.Tests
 			Engine.Frame();
 			Assert.False(Me.deadFlag);
 			Assert.Equal(1, Datas.lifeCount);
+			Assert.Equal("00000", Digits());
 			Assert.Equal(1, Time.timeScale);
 			Assert.Null(Find("meGameOver(Clone)"));
 			Assert.Equal(5, Datas.nowCoin);

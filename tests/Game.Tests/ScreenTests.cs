@@ -6,13 +6,6 @@ namespace Game.Tests
 {
 	public class ScreenTests : GameTest
 	{
-		// The score as the digit objects under "info" show it, left (x -2) to right (x 2).
-		static string Digits()
-		{
-			return string.Concat(Datas.transform.Cast<Transform>().Where(t => t.name.StartsWith("num"))
-				.OrderBy(t => t.position.x).Select(t => t.name[3]));
-		}
-
 		static string CoinText() { return GameObject.Find("coinText").GetComponent<TextMesh>().text; }
 
 		static Vector3 OnScreen(GameObject g) { return Camera.main.WorldToScreenPoint(g.transform.position); }
@@ -325,10 +318,10 @@ namespace Game.Tests
 			Touch(1041, 150, 0.1f);
 			Assert.Equal(22.5f, cam.eulerAngles.y, 2);
 			Assert.Equal(start, cam.position);
-			// Half up on the left pad: 0.5 x 15 along the view per frame.
-			Input.TouchDown(1, new Vector2(150, 205));
+			// Half up and half right on the left pad: 0.5 x 15 along the view and to its right per frame.
+			Input.TouchDown(1, new Vector2(205, 205));
 			Engine.Run(0.1f);
-			Assert.True(Vector3.Distance(start + cam.forward * 15, cam.position) < 0.01f);
+			Assert.True(Vector3.Distance(start + (cam.forward + cam.right) * 15, cam.position) < 0.01f);
 		}
 
 		// ---- job 19: decor and effects ----

@@ -155,6 +155,7 @@ namespace Game.Tests
 			Assert.True(moved > 1);
 			Assert.True(wrapped);
 			Assert.True(late < 13, "a dive after 2.9 s without a kill");
+			Assert.True(others.All(o => o.GetComponent<AudioSource>() == null || o.GetComponent<AudioSource>().played.Count(c => c.name == "kami") <= 1), "a diving bird draws no second dive");
 
 			// The last bird (one that has started to move) no longer dives and shoots often.
 			var last = others.OrderBy(o => o.position.z).First();
