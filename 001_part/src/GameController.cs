@@ -271,7 +271,7 @@ public class GameController : MonoBehaviour {
 		PlayerPrefs.Save();
 	 }
 	
-	public virtual void  onDestroy() {
+	public virtual void  OnDestroy() {
 		iTween.Stop();
 	}
 	

@@ -53,8 +53,7 @@ public class congratsScript : MonoBehaviour {
 		float keyH=Input.GetAxisRaw("Horizontal");
 		// Any input before 8 seconds is ignored and does not arm the cursor.
 		if(keyH!=0 || keyV!=0 ||  Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Return)){
-			if(timer<8)return;
-			cursorDisp=true;
+			if(timer>=8) cursorDisp=true;
 		}
 		
 		// Saved every frame while the current score beats the stored high score.

@@ -41,8 +41,7 @@ public class nextButtonScript : MonoBehaviour {
 		
 		// A stick or arrow key shows the cursor, but only after 2 seconds, and the timer restarts
 		// only the first time.
-		if(inputLR!=0 || inputUp!=0){
-			if(timer<2.0f || cursorDisp) return;
+		if((inputLR!=0 || inputUp!=0) && timer>=2.0f && !cursorDisp){
 			cursorDisp = true;
 			pushButtonReadyTimer=0;
 		}

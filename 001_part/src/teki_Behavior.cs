@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 [System.Serializable]
 public class teki_Behavior : MonoBehaviour {
@@ -157,8 +158,8 @@ public class teki_Behavior : MonoBehaviour {
         _gameDatas.nowScore = _gameDatas.nowScore + myScore;
 
         // Smoke is parented to the enemy in ApplyDamage, so it must be detached first or it would
-        // vanish with the body.
-        foreach(Transform i in transform){ // 黒煙だけは切り離して少し残す
+        // vanish with the body. The children are copied first, as detaching shifts the rest.
+        foreach(Transform i in transform.Cast<Transform>().ToArray()){ // 黒煙だけは切り離して少し残す
             if(i.name == "Fluffy Smoke2(Clone)"){
                 i.transform.parent = null; // 親子関係から切り離してから
                 Destroy(i.gameObject, 0.5f); // 決められた時間で消滅

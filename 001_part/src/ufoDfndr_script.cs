@@ -319,6 +319,7 @@ public class ufoDfndr_script : MonoBehaviour
 			onFire = false;
 			AlreadyOnFire = false;
 			fallZ = 0;
+			fallX = 0;
 			kamikaze = false;
 			fallZ_kami = 0;
 			moveX_kami = 0;
