@@ -21,7 +21,7 @@ namespace Game.Tests
 
 		static Vector3 Pos(GameObject g) { return g.transform.position; }
 
-		// ---- job 5: enemy damage, death and score ----
+		// ---- enemy damage, death and score ----
 
 		[Fact]
 		public void ShootingTheArmy_KillsAFrontEnemy_ForTenPoints()
@@ -152,7 +152,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "IMPACT Generic 01 (mono)", "IMPACT Generic 01 (mono)" }, sound.played.Select(c => c.name));
 		}
 
-		// ---- job 10: other generators and movers ----
+		// ---- other generators and movers ----
 
 		[Fact]
 		public void Centi_SpawnsFifteenSegments_ThatFollowEachMoveInAChain()

@@ -3,10 +3,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>Jobs 3, 4, 11, 13 and 14: the player's moves, shots, items, death, continue and the video.</summary>
+	/// <summary>The player's moves, shots, items, death, continue and the video.</summary>
 	public class PlayerTests : GameTest
 	{
-		// ---- Job 3: movement ----
+		// ---- movement ----
 
 		[Fact]
 		public void StickMovesThePlayerInsideItsBox()
@@ -67,7 +67,7 @@ namespace Game.Tests
 			Assert.Equal(-31 * 20f / 900, Pos("noJump").y, 3);
 		}
 
-		// ---- Job 4: firing ----
+		// ---- firing ----
 
 		[Fact]
 		public void Fire1AndTheFireButtonShootAndBulletsKill()
@@ -151,7 +151,7 @@ namespace Game.Tests
 			Assert.True(shot == null);
 		}
 
-		// ---- Job 11: items and power-ups ----
+		// ---- items and power-ups ----
 
 		[Fact]
 		public void DropsHomeInAndAPowerItemGivesRapidFire()
@@ -227,7 +227,7 @@ namespace Game.Tests
 			Assert.True(GameObject.FindWithTag("item").transform.position.z < -1);
 		}
 
-		// ---- Job 13: hit, death, game over, continue ----
+		// ---- hit, death, game over, continue ----
 
 		[Fact]
 		public void AHitKillsAndContinuingRespawns()
@@ -368,7 +368,7 @@ namespace Game.Tests
 			Assert.Equal(0, Datas.lifeCount);
 		}
 
-		// ---- Job 14: rewarded video ----
+		// ---- rewarded video ----
 
 		[Fact]
 		public void TappingTheMovieIconPaysFiveCoinsOnce()

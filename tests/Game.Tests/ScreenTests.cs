@@ -33,7 +33,7 @@ namespace Game.Tests
 			get { return GameObject.Find("Joystick").GetComponent<GUITexture>().enabled; }
 		}
 
-		// ---- job 12: score, coins and saves ----
+		// ---- score, coins and saves ----
 
 		[Fact]
 		public void Kill_ShowsTheScoreAsDigits_AndSavesTheHighScore()
@@ -97,7 +97,7 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("movie(Clone)"));
 		}
 
-		// ---- job 15: pause ----
+		// ---- pause ----
 
 		[Fact]
 		public void Return_Pauses_AndResumeGoesOn()
@@ -203,7 +203,7 @@ namespace Game.Tests
 			Assert.Equal(0, overlay.color.a, 3);
 		}
 
-		// ---- job 16: congratulations ----
+		// ---- congratulations ----
 
 		// Clears the boss wave (six hits on the boss) and waits for the congratulations screen; the
 		// player is kept safe from the blocks that drift about as they blow up.
@@ -266,7 +266,7 @@ namespace Game.Tests
 			Assert.Equal(stays, GameObject.Find("congrats(Clone)") != null);
 		}
 
-		// ---- job 17: review prompt ----
+		// ---- review prompt ----
 
 		[Fact]
 		public void ReviewDone_GoesStraightToTheGame()
@@ -295,7 +295,7 @@ namespace Game.Tests
 			}
 		}
 
-		// ---- job 18: cameras ----
+		// ---- cameras ----
 
 		[Fact]
 		public void GameCamera_ZoomsUntilTheLeftWallMeetsTheMargin()
@@ -324,7 +324,7 @@ namespace Game.Tests
 			Assert.True(Vector3.Distance(start + (cam.forward + cam.right) * 15, cam.position) < 0.01f);
 		}
 
-		// ---- job 19: decor and effects ----
+		// ---- decor and effects ----
 
 		[Fact]
 		public void Decor_LogoAndGrid_LayTheirCopies()

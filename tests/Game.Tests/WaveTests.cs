@@ -8,7 +8,7 @@ namespace Game.Tests
 	/// <summary>The intro, NEXT and the wave flow, and the four waves the game scene plays.</summary>
 	public class WaveTests : GameTest
 	{
-		// ---- jobs ----
+		// ---- the intro and the waves ----
 
 		[Fact]
 		public void Boot_ZeroLoadsTheGameWhoseIntroClearsToWave2()
