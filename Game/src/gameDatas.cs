@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Keeps score, lives, items and coins, draws the score as digit models, and saves high score, max
@@ -71,7 +70,7 @@ public class gameDatas : MonoBehaviour
 
     public virtual void showCredit3dText()
     {
-        credit3dText.GetComponent<TextMesh>().text = RuntimeServices.op_Addition("Coins:", nowCoin);
+        credit3dText.GetComponent<TextMesh>().text = "Coins:" + nowCoin;
     }
 
     public virtual void Start()
@@ -112,7 +111,7 @@ public class gameDatas : MonoBehaviour
 
             var lifeObj = (GameObject) Instantiate(lifeNumPrefab, lifeVector, Quaternion.identity);
             lifeObj.transform.parent = infoNuller.gameObject.transform;
-            lifeObj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition("lifeGuage", life), "(Clone)");
+            lifeObj.name = "lifeGuage" + life + "(Clone)";
         }
     }
 
@@ -247,7 +246,7 @@ public class gameDatas : MonoBehaviour
         // The count is raised before the lookup, so this finds the gauge for the new count. If
         // that object is missing, .transform on the null result throws.
         lifeCount++;
-        Transform lifeGuage = GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("lifeGuage", lifeCount), "(Clone)")).transform;
+        Transform lifeGuage = GameObject.Find("lifeGuage" + lifeCount + "(Clone)").transform;
         iTween.ColorTo(lifeGuage.gameObject, iTween.Hash("a", 0.7f, "time", 0.5f));
     }
 
@@ -264,7 +263,7 @@ public class gameDatas : MonoBehaviour
         {
             iTween.Stab(gameObject, iTween.Hash("audioclip", aFx[0], "volume", 0.2f));
         }
-        Transform itemNum = GameObject.Find(RuntimeServices.op_Addition("itemNum_", itemGotNum)).transform;
+        Transform itemNum = GameObject.Find("itemNum_" + itemGotNum).transform;
         iTween.ColorTo(itemNum.gameObject, iTween.Hash("a", 0.4f));
     }
 
@@ -280,7 +279,7 @@ public class gameDatas : MonoBehaviour
     {
         // Reads the current count before decrementing, so the name matches the most recently lit
         // item.
-        Transform itemNum = GameObject.Find(RuntimeServices.op_Addition("itemNum_", itemGotNum)).transform;
+        Transform itemNum = GameObject.Find("itemNum_" + itemGotNum).transform;
         iTween.ColorTo(itemNum.gameObject, iTween.Hash("a", 0.0f, "time", 0.5f));
         itemGotNum--;
     }
