@@ -178,7 +178,7 @@ public class GameController : MonoBehaviour {
 		secTimer += Time.deltaTime;
 		// Enemy counts are polled about every 0.8 s rather than every frame, and not while the
 		// next button is waiting.
-		if(!(secTimer <= 0.8f) && waveNum > 0 &&!GameObject.Find("nextButton(Clone)")) {
+		if(secTimer > 0.8f && waveNum > 0 &&!GameObject.Find("nextButton(Clone)")) {
 			checkLeft();
 			secTimer = 0;
 		}
@@ -202,7 +202,7 @@ public class GameController : MonoBehaviour {
 		ufoCount = GameObject.FindGameObjectsWithTag("ufo").Length;
 		
 		//grandTime == 規定時間を超えている必要がある
-		if(!(grandTime <= 1) && howmanyLeft == 0 && ufoCount == 0 && waveNum > 0 && GameObject.FindWithTag("gen")!=null){
+		if(grandTime > 1 && howmanyLeft == 0 && ufoCount == 0 && waveNum > 0 && GameObject.FindWithTag("gen")!=null){
 			if(waveNum == 11 || _me_collision.deadFlag ) return;
 			waveClearNow();
 		}

@@ -48,7 +48,7 @@ public class gen_bonuswave1 : MonoBehaviour
         if (pauseMenu.pauseFlag) return;
         // timer is never set above 0 here, so destroyThis runs on every unpaused frame.
         timer -= Time.deltaTime;
-        if (!(timer > 0)) destroyThis();
+        if (timer <= 0) destroyThis();
     }
 
     public virtual void destroyThis()

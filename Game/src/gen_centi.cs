@@ -57,7 +57,7 @@ public class gen_centi : MonoBehaviour
         // chosen.
         movenowFlag = false;
         timer -= Time.deltaTime;
-        if (!(timer > 0))
+        if (timer <= 0)
         {
             movenowFlag = true;
             gotoXYZ.x = UnityEngine.Random.Range(-15, 15);

@@ -22,7 +22,7 @@ public class powerBar_script
 				Vector3 scale = transform.localScale;
 				scale.z = z;
 				transform.localScale = scale;
-				if (!(_firing.powTime > 0.15f)) {
+				if (_firing.powTime <= 0.15f) {
 						Destroy(gameObject);
 				}
 		}

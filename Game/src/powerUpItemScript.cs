@@ -28,7 +28,7 @@ public class powerUpItemScript
 		{
 				timer += Time.deltaTime;
 				// Waits 0.3 s so the spawn rise plays before homing starts.
-				if (!(timer >= 0.3f)) {
+				if (timer < 0.3f) {
 						return;
 				}
 				if (_me_collision.deadFlag) {

@@ -59,7 +59,7 @@ public class teki1_armyMoving
 				moveUpdated = false;
 				// nowSpeed counts down the seconds until the next step. Each step also asks the
 				// GameController to run checkLeft.
-				if (!(nowSpeed > 0)) {
+				if (nowSpeed <= 0) {
 						newStep();
 						GameObject.FindWithTag(
 								"GameController"

@@ -30,12 +30,12 @@ public class teki2_hanchoMoving : MonoBehaviour
 	{
 		if (pauseMenu.pauseFlag)
 		return;
-		if (!(_GameController.grandTime >= 1))
+		if (_GameController.grandTime < 1)
 		return;
 		// Past -3 it turns left and past -17 it turns right, moving 1 unit per second.
-		if (!(transform.position.x <= -3))
+		if (transform.position.x > -3)
 		rightOrLeft = -1;
-		if (!(transform.position.x >= -17))
+		if (transform.position.x < -17)
 		rightOrLeft = 1;
 		Vector3 pos = transform.position;
 		pos.x = transform.position.x + Time.deltaTime * rightOrLeft;
@@ -54,7 +54,7 @@ public class teki2_hanchoMoving : MonoBehaviour
 	{
 		// Pitch starts at 3 and drops 0.008 per call down to 1, which it reaches after 250 calls.
 		fallingPitch -= 0.008f;
-		if (!(fallingPitch >= 1))
+		if (fallingPitch < 1)
 		fallingPitch = 1;
 		(GetComponent<AudioSource>()).pitch = fallingPitch;
 	}

@@ -105,7 +105,7 @@ public class teki2_moving : MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		if (!(_GameController.grandTime >= 1))
+		if (_GameController.grandTime < 1)
 		return;
 		if (pauseMenu.pauseFlag)
 		return;
@@ -123,7 +123,7 @@ public class teki2_moving : MonoBehaviour
 		{
 			// Each member keeps its own idle time. With nobody diving, one is forced after 1.5 s.
 			nokamikazeTime += Time.deltaTime;
-			if (!(nokamikazeTime <= 1.5f))
+			if (nokamikazeTime > 1.5f)
 			kamikazeFlag = 1;
 		}
 		if (_GameController.howmanyLeft <= 3)
@@ -137,7 +137,7 @@ public class teki2_moving : MonoBehaviour
 		{
 			// This returns from the whole Update, so the member also skips following its slot this
 			// frame.
-			if (!(_GameController.grandTime >= 3))
+			if (_GameController.grandTime < 3)
 			return;
 			hancho.SendMessage("startFallingFx");
 			kamikaze = 1;
@@ -177,9 +177,9 @@ public class teki2_moving : MonoBehaviour
 			kamikazeTimer -= Time.deltaTime;
 			// The falling sound stops only near the end of a return when no member is still
 			// diving.
-			if (!(kamikazeTimer >= 0.5f) && _gen_wave2.kamikazeNum == 0)
+			if (kamikazeTimer < 0.5f && _gen_wave2.kamikazeNum == 0)
 			hancho.SendMessage("stopFallingFx");
-			if (!(kamikazeTimer >= 0))
+			if (kamikazeTimer < 0)
 			kamikaze = 0;
 		}
 	}
@@ -190,19 +190,19 @@ public class teki2_moving : MonoBehaviour
 	/// </summary>
 	public virtual void doKamikaze()
 	{
-		if (!(uppingTimer <= 0))
+		if (uppingTimer > 0)
 		kamikazeXY.y = kamikazeXY.y + 0.0042f;
 		else
 		{
 			hancho.SendMessage("updateFallingFx");
 			// Once climbing ends, the side speed is pulled 0.004 per frame toward the player's x
 			// and capped at ±0.17.
-			if (!(transform.position.x <= player.transform.position.x))
+			if (transform.position.x > player.transform.position.x)
 			{
 				nowKamikazeX = 0.004f;
 				kamikazeRot += 0.01f;
 			}
-			if (!(transform.position.x >= player.transform.position.x))
+			if (transform.position.x < player.transform.position.x)
 			{
 				nowKamikazeX = -0.004f;
 				kamikazeRot -= 0.01f;
@@ -210,12 +210,12 @@ public class teki2_moving : MonoBehaviour
 		}
 		kamikazeXY.x = Mathf.Clamp(kamikazeXY.x, -0.17f, 0.17f);
 		// Beyond ±22 on x the normal side step is replaced by a 0.1 nudge back inward.
-		if (!(transform.position.x >= 22))
-		if (!(transform.position.x <= -22))
+		if (transform.position.x < 22)
+		if (transform.position.x > -22)
 		XYZ.x = XYZ.x + kamikazeXY.x;
-		if (!(transform.position.x < 22))
+		if (transform.position.x >= 22)
 		XYZ.x = XYZ.x - 0.1f;
-		if (!(transform.position.x > -22))
+		if (transform.position.x <= -22)
 		XYZ.x = XYZ.x + 0.1f;
 		kamikazeXY.x = kamikazeXY.x - nowKamikazeX;
 		kamikazeXY.x = Mathf.Clamp(kamikazeXY.x, -0.17f, 0.17f);

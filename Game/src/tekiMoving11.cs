@@ -29,7 +29,7 @@ public class tekiMoving11 : MonoBehaviour
 	{
 		if (pauseMenu.pauseFlag)
 		return;
-		if (!(timer > 0))
+		if (timer <= 0)
 		everyStep();
 		timer -= Time.deltaTime;
 	}
@@ -70,7 +70,7 @@ public class tekiMoving11 : MonoBehaviour
 		rightOrLeft = UnityEngine.Random.Range(0, 2) * 2 - 1;
 		turn = UnityEngine.Random.Range(2, 5);
 		// Once past the player's z, it alternates one sideways and one forward step every 0.2 s.
-		if (!(transform.position.z >= player.position.z))
+		if (transform.position.z < player.position.z)
 		{
 			turn = 0;
 			timer = 0.2f;
@@ -82,13 +82,13 @@ public class tekiMoving11 : MonoBehaviour
 	{
 		// Walls send it back toward x 0 for 3 or 4 steps. At exactly 0 neither branch runs.
 		if (collision.gameObject.tag == "kabe")
-		if (!(transform.position.x >= 0))
+		if (transform.position.x < 0)
 		{
 			rightOrLeft = 1;
 			turn = UnityEngine.Random.Range(3, 5);
 		}
 		if (collision.gameObject.tag == "kabe")
-		if (!(transform.position.x <= 0))
+		if (transform.position.x > 0)
 		{
 			rightOrLeft = -1;
 			turn = UnityEngine.Random.Range(3, 5);

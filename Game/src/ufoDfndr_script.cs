@@ -82,11 +82,11 @@ public class ufoDfndr_script : MonoBehaviour
 			var _localVar25 = transform.position;
 			_localVar25.z = _fallZ;
 			transform.position = _localVar25;
-			if (!(transform.position.x <= player.transform.position.x))
+			if (transform.position.x > player.transform.position.x)
 			{
 				moveX_kami -= 0.004F;
 			}
-			if (!(transform.position.x >= player.transform.position.x))
+			if (transform.position.x < player.transform.position.x)
 			{
 				moveX_kami += 0.004F;
 			}
@@ -112,7 +112,7 @@ public class ufoDfndr_script : MonoBehaviour
 			}
 			// Any draw below 1 becomes 0.3, so the leg period is either 0.3 or between 1 and 1.5
 			// seconds.
-			if (!(legTimer >= 1))
+			if (legTimer < 1)
 			{
 				legTimer = 0.3F;
 			}
@@ -170,7 +170,7 @@ public class ufoDfndr_script : MonoBehaviour
 			// away in x and a further 1 in 3 draw. With 3 or fewer, every hit of the draw fires.
 			if (tekiCount > 3)
 			{
-				if (!(Mathf.Abs(transform.position.x - player.transform.position.x) <= 5) && UnityEngine.Random.Range(0, 3) == 1)
+				if (Mathf.Abs(transform.position.x - player.transform.position.x) > 5 && UnityEngine.Random.Range(0, 3) == 1)
 				{
 					doShot();
 				}
@@ -180,7 +180,7 @@ public class ufoDfndr_script : MonoBehaviour
 				doShot();
 			}
 		}
-		if (!(_gen_wave9.noHitTimer <= 2.9F))
+		if (_gen_wave9.noHitTimer > 2.9F)
 		{
 			var zcount = 0;
 			if (tekiCount < 4)
@@ -269,11 +269,11 @@ public class ufoDfndr_script : MonoBehaviour
 		onFire = true;
 		// The fall drifts toward the player's side, and each further wing hit adds another 0.02 a
 		// frame.
-		if (!(transform.position.x <= player.transform.position.x))
+		if (transform.position.x > player.transform.position.x)
 		{
 			fallX -= 0.02F;
 		}
-		if (!(transform.position.x >= player.transform.position.x))
+		if (transform.position.x < player.transform.position.x)
 		{
 			fallX += 0.02F;
 		}

@@ -73,7 +73,7 @@ public class ufo_damaging : MonoBehaviour
 		Destroy(fire.gameObject, 0.8F);
 		// Items drop only before grandTime reaches 70, and the bomber never drops them. In wave9
 		// the supply is 1 with a 1 in 4 chance, otherwise it is always 2.
-		if (!(_GameController.grandTime >= 70))
+		if (_GameController.grandTime < 70)
 		{
 			if (transform.name != "teki_ufoBomber(Clone)")
 			{
