@@ -92,14 +92,14 @@ public class GameController : MonoBehaviour {
 		
 		// UI is laid out for 1136x640; changeAspect scales by height, or by width on screens
 		// relatively wider than that. Example: 1920x1080 gives 1080/640 = 1.6875.
-		changeAspect = (Screen.height + 0) / 640.0f;
+		changeAspect = Screen.height / 640.0f;
 		
 		float baseX = 640/1136f;
-		float deviceAspectX = (Screen.height + 0) / (float)(Screen.width + 0);
+		float deviceAspectX = Screen.height / (float)Screen.width;
 		if(deviceAspectX <= baseX) {
 		}
 		else{
-			changeAspect = (Screen.width + 0) / (float)1136;
+			changeAspect = Screen.width / 1136f;
 		}
 		
 		breakTime = false;

@@ -16,7 +16,7 @@ public class GuiInfo : MonoBehaviour {
 	public virtual void  OnGUI () {
 		// Counts down in OnGUI, which can run several times a frame, so it drops faster than real
 		// time.
-		if((infoTimer > 0)){
+		if(infoTimer > 0){
 			infoTimer -= Time.deltaTime;
 		}
 		

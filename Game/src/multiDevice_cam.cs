@@ -5,11 +5,9 @@ public class multiDevice_cam : MonoBehaviour {
 public GameObject leftObj;
 	void Start () {
 		float setWidth = 0.5633803f;
-		// Zero is added to both sides, so a screen width of 0 divides to infinity rather than
-		// failing.
-		float baseWidth = ((float)Screen.height+0) / ((float)Screen.width+0);
+		float baseWidth = (float)Screen.height / Screen.width;
 		// 1 on a 1136 pixel wide screen, so the threshold below is 50 pixels; on 568 it is 25.
-		float setTestWidth = ((float)Screen.width+0) / 1136;
+		float setTestWidth = (float)Screen.width / 1136;
 
 		Camera.main.orthographicSize= 20;
 		float leftP_y = 200f;

@@ -197,8 +197,7 @@ public class pauseMenu
 						}
 						AudioListener.pause = true;
 						AudioListener.volume = 0f;
-						Vector3 pos = new Vector3();
-						pos = new Vector3(0f, 3f, (float)8.88f);
+						Vector3 pos = new Vector3(0f, 3f, 8.88f);
 						Instantiate(planePrefab, pos, transform.rotation);
 				}
 				else {

@@ -14,7 +14,7 @@ public class teki2_hanchoMoving : MonoBehaviour
 	private float fallingPitch;
 	public virtual void Awake()
 	{
-		_GameController = ((GameController)GameObject.FindWithTag("GameController").GetComponent(typeof(GameController)));
+		_GameController = (GameController)GameObject.FindWithTag("GameController").GetComponent(typeof(GameController));
 		iTween.Init(gameObject);
 	}
 	public virtual void Start()
@@ -46,9 +46,9 @@ public class teki2_hanchoMoving : MonoBehaviour
 	}
 	public virtual void startFallingFx()
 	{
-		(GetComponent<AudioSource>()).Play();
+		GetComponent<AudioSource>().Play();
 		fallingPitch = 3;
-		(GetComponent<AudioSource>()).pitch = fallingPitch;
+		GetComponent<AudioSource>().pitch = fallingPitch;
 	}
 	public virtual void updateFallingFx()
 	{
@@ -56,10 +56,10 @@ public class teki2_hanchoMoving : MonoBehaviour
 		fallingPitch -= 0.008f;
 		if (fallingPitch < 1)
 		fallingPitch = 1;
-		(GetComponent<AudioSource>()).pitch = fallingPitch;
+		GetComponent<AudioSource>().pitch = fallingPitch;
 	}
 	public virtual void stopFallingFx()
 	{
-		(GetComponent<AudioSource>()).Stop();
+		GetComponent<AudioSource>().Stop();
 	}
 }

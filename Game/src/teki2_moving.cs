@@ -35,9 +35,9 @@ public class teki2_moving : MonoBehaviour
 	public virtual void Awake()
 	{
 		iTween.Init(gameObject);
-		_gen_wave2 = ((gen_wave2)GameObject.FindWithTag("gen").GetComponent(typeof(gen_wave2)));
-		_GameController = ((GameController)GameObject.FindWithTag("GameController").GetComponent(typeof(GameController)));
-		_me_collision = ((me_collision)GameObject.FindWithTag("Player").GetComponent(typeof(me_collision)));
+		_gen_wave2 = (gen_wave2)GameObject.FindWithTag("gen").GetComponent(typeof(gen_wave2));
+		_GameController = (GameController)GameObject.FindWithTag("GameController").GetComponent(typeof(GameController));
+		_me_collision = (me_collision)GameObject.FindWithTag("Player").GetComponent(typeof(me_collision));
 		// Type and spawn offset are read from gen_wave2 at spawn, so they must be set before each
 		// member is instantiated.
 		syurui = gen_wave2.tekiSyurui;
@@ -77,9 +77,9 @@ public class teki2_moving : MonoBehaviour
 					if (syurui == 1)
 					{
 						if (((Transform)objArray[i]).name == "w1")
-						iTween.MoveTo(((Transform)objArray[i]).gameObject, iTween.Hash("x", (float)0, "islocal", true, "time", speed, "looptype", "pingPong"));
+						iTween.MoveTo(((Transform)objArray[i]).gameObject, iTween.Hash("x", 0f, "islocal", true, "time", speed, "looptype", "pingPong"));
 						if (((Transform)objArray[i]).name == "w3")
-						iTween.MoveTo(((Transform)objArray[i]).gameObject, iTween.Hash("x", (float)(-0.15), "islocal", true, "time", speed, "looptype", "pingPong"));
+						iTween.MoveTo(((Transform)objArray[i]).gameObject, iTween.Hash("x", -0.15f, "islocal", true, "time", speed, "looptype", "pingPong"));
 					}
 					if (syurui == 2)
 					iTween.RotateTo(((Transform)objArray[i]).gameObject, iTween.Hash("y", 35, "time", speed / 2, "looptype", "pingPong", "islocal", true));
@@ -91,9 +91,9 @@ public class teki2_moving : MonoBehaviour
 					if (syurui == 1)
 					{
 						if (((Transform)objArray[i]).name == "w1")
-						iTween.MoveTo(((Transform)objArray[i]).gameObject, iTween.Hash("x", (float)0, "islocal", true, "time", speed, "looptype", "pingPong"));
+						iTween.MoveTo(((Transform)objArray[i]).gameObject, iTween.Hash("x", 0f, "islocal", true, "time", speed, "looptype", "pingPong"));
 						if (((Transform)objArray[i]).name == "w3")
-						iTween.MoveTo(((Transform)objArray[i]).gameObject, iTween.Hash("x", (float)(-0.15), "islocal", true, "time", speed, "looptype", "pingPong"));
+						iTween.MoveTo(((Transform)objArray[i]).gameObject, iTween.Hash("x", -0.15f, "islocal", true, "time", speed, "looptype", "pingPong"));
 					}
 					if (syurui == 2)
 					iTween.RotateTo(((Transform)objArray[i]).gameObject, iTween.Hash("y", 145, "time", speed / 2, "looptype", "pingPong", "islocal", true));
@@ -133,7 +133,7 @@ public class teki2_moving : MonoBehaviour
 		if (_gen_wave2.kamikazeNum > 2 && _GameController.howmanyLeft > 3)
 		kamikazeFlag = 0;
 		// A member only dives when nothing lies within 2 units ahead along +z.
-		if (kamikazeFlag == 1 && kamikaze == 0 && !Physics.Raycast(transform.position, Vector3.forward, (float)2))
+		if (kamikazeFlag == 1 && kamikaze == 0 && !Physics.Raycast(transform.position, Vector3.forward, 2f))
 		{
 			// This returns from the whole Update, so the member also skips following its slot this
 			// frame.

@@ -14,7 +14,7 @@ public class tekiMoving11 : MonoBehaviour
 	private GameController _GameController;
 	public virtual void Awake()
 	{
-		_GameController = ((GameController)GameObject.FindWithTag("GameController").GetComponent(typeof(GameController)));
+		_GameController = (GameController)GameObject.FindWithTag("GameController").GetComponent(typeof(GameController));
 		iTween.Init(gameObject);
 	}
 	public virtual void Start()
@@ -23,7 +23,7 @@ public class tekiMoving11 : MonoBehaviour
 		player = GameObject.FindWithTag("Player").transform;
 		newDir();
 		everyStep();
-		iTween.RotateTo(gameObject, iTween.Hash("time", (float)1, "y", 20, "easetype", iTween.EaseType.easeInElastic, "looptype", iTween.LoopType.loop));
+		iTween.RotateTo(gameObject, iTween.Hash("time", 1f, "y", 20, "easetype", iTween.EaseType.easeInElastic, "looptype", iTween.LoopType.loop));
 	}
 	public virtual void Update()
 	{
@@ -41,7 +41,7 @@ public class tekiMoving11 : MonoBehaviour
 	public virtual void everyStep()
 	{
 		Hashtable moveTo11;
-		moveTo11 = iTween.Hash("time", (float)(defTimer - 0.05f), "space", Space.World, "easetype", iTween.EaseType.easeInOutBack);
+		moveTo11 = iTween.Hash("time", defTimer - 0.05f, "space", Space.World, "easetype", iTween.EaseType.easeInOutBack);
 		if (turn < 0)
 		{
 			GameObject.FindWithTag("GameController").SendMessage("playSfx", 1);
@@ -52,7 +52,7 @@ public class tekiMoving11 : MonoBehaviour
 		}
 		else
 		{
-			moveTo11.Add("x", (float)(rightOrLeft * oneStep));
+			moveTo11.Add("x", rightOrLeft * oneStep);
 			iTween.MoveBy(gameObject, moveTo11);
 			iTween.ScaleUpdate(gameObject, iTween.Hash("time", defTimer - 0.05f));
 		}

@@ -33,8 +33,8 @@ public class tekiMoving4 : MonoBehaviour
 		// Side speed drifts by 0.001 per frame while z moves a constant -0.05 per frame in local
 		// space.
 		moveDir.x = moveDir.x - moveAcc.x;
-		transform.Translate(moveDir.x, (float)0, moveDir.z);
+		transform.Translate(moveDir.x, 0, moveDir.z);
 		// A new 1 s tween toward zero rotation starts every frame.
-		iTween.RotateTo(gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "time", (float)1));
+		iTween.RotateTo(gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "time", 1f));
 	}
 }

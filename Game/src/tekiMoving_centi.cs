@@ -25,7 +25,7 @@ public class tekiMoving_centi : MonoBehaviour
 			movetoXYZ.z = gen_centi.gotoXYZ.z;
 			// Segment n is delayed n/5 s, sits n/5 further in z and 0.01·n lower. Segment 3, for
 			// example, waits 0.6 s.
-			iTween.MoveTo(gameObject, iTween.Hash("time", gen_centi.moveDist - 0.05f, "x", movetoXYZ.x, "y", movetoXYZ.y, "z", movetoXYZ.z + (howmanySpawned + 0) / 5f, "delay", (howmanySpawned + 0) / 5f, "space", Space.World, "easetype", iTween.EaseType.easeInOutCubic));
+			iTween.MoveTo(gameObject, iTween.Hash("time", gen_centi.moveDist - 0.05f, "x", movetoXYZ.x, "y", movetoXYZ.y, "z", movetoXYZ.z + howmanySpawned / 5f, "delay", howmanySpawned / 5f, "space", Space.World, "easetype", iTween.EaseType.easeInOutCubic));
 		}
 	}
 }
