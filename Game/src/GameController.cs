@@ -118,8 +118,7 @@ public class GameController : MonoBehaviour {
 	}
 	
 	public virtual void  allTaggedDestroy(string tagName) {
-		GameObject[] bullets = null;
-		bullets = GameObject.FindGameObjectsWithTag(tagName);
+		GameObject[] bullets = GameObject.FindGameObjectsWithTag(tagName);
 		
 		foreach (var i in bullets)
 		{
@@ -248,8 +247,7 @@ public class GameController : MonoBehaviour {
 			GameObject.FindWithTag("GameController").SendMessage("playSfx",13);
 		}
 		
-		GameObject waveGen;
-		waveGen = (GameObject)Instantiate(waveGenPrefab[waveGenNum], 
+		Instantiate(waveGenPrefab[waveGenNum], 
 						transform.position, 
 						transform.rotation);
 		

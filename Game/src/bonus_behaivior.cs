@@ -64,10 +64,6 @@ public class bonus_behaivior : MonoBehaviour {
 		GameObject smoke = (GameObject)Instantiate(smokeEffect, transform.position, transform.rotation);
 		smoke.transform.parent = gameObject.transform;
 		
-		float angleX = transform.localEulerAngles.x;
-		float angleY = transform.localEulerAngles.y;
-		float angleZ = transform.localEulerAngles.z;
-		
 		Vector3 shakeRange = new Vector3(Random.Range(-30,30), Random.Range(-30,30), Random.Range(-30,30));
 		iTween.PunchRotation(gameObject, iTween.Hash("x", shakeRange.x, "y", shakeRange.y, "z", shakeRange.z,"time",0.5f));
 	}

@@ -68,23 +68,20 @@ public class boss_damaging : MonoBehaviour {
 		
 		Destroy(gameObject);
 		
-		GameObject[] enemies = null;
-		enemies = GameObject.FindGameObjectsWithTag("teki");
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("teki");
 		// The teki objects are told to explode themselves; they are not destroyed here.
 		foreach (GameObject i in enemies) 
 		{
 			i.SendMessage("baseExplosion", SendMessageOptions.DontRequireReceiver);
 		}
 		
-		GameObject[] tamas = null;
-		tamas = GameObject.FindGameObjectsWithTag("tekiTama");
+		GameObject[] tamas = GameObject.FindGameObjectsWithTag("tekiTama");
 		foreach (GameObject i in tamas) 
 		{
 			Destroy(i);
 		}
 		
-		GameObject[] ufos = null;
-		ufos = GameObject.FindGameObjectsWithTag("ufo");
+		GameObject[] ufos = GameObject.FindGameObjectsWithTag("ufo");
 		foreach (GameObject i in ufos) 
 		{
 			Destroy(i);

@@ -93,16 +93,16 @@ public class bossblock_Behavior : MonoBehaviour
 			int randNum =Random.Range(0,25+leng*5);
 			
 			if(randNum==0){
-				GameObject d =(GameObject)Instantiate(explosionEffect, hittenXYZ, transform.rotation);
+				Instantiate(explosionEffect, hittenXYZ, transform.rotation);
 				itemFlag=1;
 			}
 			if(randNum==1){
-				GameObject d =(GameObject)Instantiate(explosionEffect2, hittenXYZ, transform.rotation);
+				Instantiate(explosionEffect2, hittenXYZ, transform.rotation);
 				itemFlag=1;//1x barrier on
 			}
 			// Any roll of 2 or more only plays the hit effect and drops nothing.
 			if(randNum>=2){
-				GameObject d =(GameObject)Instantiate(explosionEffect, hittenXYZ, transform.rotation);
+				Instantiate(explosionEffect, hittenXYZ, transform.rotation);
 				itemFlag=0;//0x item barrier off
 			}
 			if(itemFlag==1){
@@ -137,7 +137,7 @@ public class bossblock_Behavior : MonoBehaviour
 			Destroy(d.gameObject, 3);
 			}
 			if(Random.Range(0,100)==1){
-			GameObject d =(GameObject)Instantiate(explosionEffect2, transform.position, transform.rotation);
+			Instantiate(explosionEffect2, transform.position, transform.rotation);
 			Destroy(gameObject);
 			}
 		}

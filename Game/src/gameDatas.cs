@@ -99,8 +99,7 @@ public class gameDatas : MonoBehaviour
         scoreObj[5].transform.parent = gameObject.transform;
         infoNuller = GameObject.Find("infoNull");
         lifeCount = 1;
-        Vector3 lifeVector;
-        lifeVector = new Vector3();
+        Vector3 lifeVector = new Vector3();
         lifeVector.z = 19.5f;
         lifeVector.y = 3;
         // lifeCount is 1 here, so this makes one gauge at x = -16.5 + 2.5 = -14, named
@@ -297,9 +296,8 @@ public class gameDatas : MonoBehaviour
 
     public virtual void displayScore()
     {
-        int scoreForIntNi = 1;
         // Index 6 is never filled, so only slots 1 to 5 hold objects.
-        for (; scoreForIntNi <= 6; scoreForIntNi++) Destroy(scoreObj[scoreForIntNi]);
+        for (int slot = 1; slot <= 6; slot++) Destroy(scoreObj[slot]);
         // The score is padded to five digits. For 1230, "01230" gives num0..num3 = 0,1,2,3, drawn
         // left to right from x = -2. The rightmost slot shows num4, 0 below the cap. Prize scores
         // change in hundreds.

@@ -36,9 +36,8 @@ public class gen_centi : MonoBehaviour
         // Range(0, 2) returns 0 or 1, so flip is -1 or 1, which picks the left or right side.
         int flip = (UnityEngine.Random.Range(0, 2) * 2) - 1;
         troopSpawnXYZ.x = flip * (GameController.worldX - 5);
-        int countMe;
         // All 15 enemies spawn on the same point. howmanySpawned ends at 1.
-        for (countMe = 15; countMe > 0; countMe--)
+        for (int countMe = 15; countMe > 0; countMe--)
         {
             howmanySpawned = countMe;
 
@@ -74,8 +73,7 @@ public class gen_centi : MonoBehaviour
         int ufoCount = _GameController.howmanyLeft % 3;
         if (ufoCount == 1 && !spawned)
         {
-            Vector3 ufoSpawnXYZ;
-            ufoSpawnXYZ = new Vector3();
+            Vector3 ufoSpawnXYZ = new Vector3();
             int flip = (UnityEngine.Random.Range(0, 2) * 2) - 1;
             ufoSpawnXYZ.x = flip * 25;
             ufoSpawnXYZ.y = 0;

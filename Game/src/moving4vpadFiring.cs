@@ -33,10 +33,8 @@ public class moving4vpadFiring : MonoBehaviour {
 			transform.position.x >= XposMax ||
 			transform.position.z <= ZposMin ||
 			transform.position.z >= ZposMax){
-			float changeX;
-			float changeZ;
-			changeX = Mathf.Clamp(transform.position.x, XposMin, XposMax); 
-			changeZ = Mathf.Clamp(transform.position.z, ZposMin, ZposMax); 
+			float changeX = Mathf.Clamp(transform.position.x, XposMin, XposMax); 
+			float changeZ = Mathf.Clamp(transform.position.z, ZposMin, ZposMax); 
 			
 			transform.position = new Vector3(changeX, transform.position.y, changeZ) ;
 		}

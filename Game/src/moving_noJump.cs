@@ -11,8 +11,7 @@ public class moving_noJump : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		CharacterController controller;
-		controller = GetComponent<CharacterController>();
+		CharacterController controller = GetComponent<CharacterController>();
 
 		Joystick joystick = (FindObjectOfType(typeof(Joystick)) as Joystick);
 		

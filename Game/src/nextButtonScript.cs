@@ -90,7 +90,7 @@ public class nextButtonScript : MonoBehaviour {
 	/// Parented to this object so the marker goes away with the screen.
 	/// </summary>
 	void putCheckedPointL(Vector3 setXYZ){
-		GameObject checkedPointL; checkedPointL = (GameObject)Instantiate(checkedPoint, setXYZ, Quaternion.identity);
+		GameObject checkedPointL = (GameObject)Instantiate(checkedPoint, setXYZ, Quaternion.identity);
 		checkedPointL.transform.parent = this.gameObject.transform;
 	}
 	
@@ -108,7 +108,7 @@ public class nextButtonScript : MonoBehaviour {
 			putCheckedPointL(setTmp);
 			
 			setTmp.z = setTmp.z+1.5f;
-			GameObject checkFlag2; checkFlag2 = (GameObject)Instantiate(checkFlag, setTmp, Quaternion.identity);
+			GameObject checkFlag2 = (GameObject)Instantiate(checkFlag, setTmp, Quaternion.identity);
 			checkFlag2.transform.parent = this.gameObject.transform;
 		}
 		// Finished count of exactly 8: the checkpoints at icons 4 and 7 (25.2 = 7 × 3.6) are
@@ -120,7 +120,7 @@ public class nextButtonScript : MonoBehaviour {
 			putCheckedPointL(setTmp);
 			
 			setTmp.z = setTmp.z+1.5f;
-			GameObject checkFlag3; checkFlag3 = (GameObject)Instantiate(checkFlag, setTmp, Quaternion.identity);
+			GameObject checkFlag3 = (GameObject)Instantiate(checkFlag, setTmp, Quaternion.identity);
 			checkFlag3.transform.parent = this.gameObject.transform;
 
 		}
@@ -132,20 +132,19 @@ public class nextButtonScript : MonoBehaviour {
 			Vector3 setTmp3 = setXYZ;
 			setTmp3.x = setXYZ.x+i*3.6f;
 
-			GameObject newWave;
-			newWave = (GameObject)Instantiate(waves[i], setTmp3, Quaternion.identity);
+			GameObject newWave = (GameObject)Instantiate(waves[i], setTmp3, Quaternion.identity);
 			newWave.transform.parent = this.gameObject.transform;	
 			// Icons up to waveNum-2 are cleared waves. The first cleared icon gets no bar.
 			if(i<=_GameController.waveNum-2){
 				if( i > 0){
-					GameObject checkP_bar2; checkP_bar2 = (GameObject)Instantiate(checkP_bar, setTmp3, Quaternion.Euler(0,0,0));
+					GameObject checkP_bar2 = (GameObject)Instantiate(checkP_bar, setTmp3, Quaternion.Euler(0,0,0));
 					checkP_bar2.transform.parent = this.gameObject.transform;	
 					iTween.ScaleFrom(checkP_bar2.gameObject, iTween.Hash("z", 0f, "time", 2.5f));
 				}
 				if(i==4 || i==7 || i==9){
 					Vector3 setTmp2 = setTmp3;
 					setTmp2.y-=1;
-					GameObject checkedPoint2; checkedPoint2 = (GameObject)Instantiate(checkedPoint, setTmp2, Quaternion.identity);
+					GameObject checkedPoint2 = (GameObject)Instantiate(checkedPoint, setTmp2, Quaternion.identity);
 					checkedPoint2.transform.parent = this.gameObject.transform;	
 				}
 			}
@@ -153,7 +152,7 @@ public class nextButtonScript : MonoBehaviour {
 			// The wave just cleared gets a bar facing the other way, which grows in after the
 			// others.
 			if(i==_GameController.waveNum-2){
-				GameObject checkP_bar3; checkP_bar3 = (GameObject)Instantiate(checkP_bar, setTmp3, Quaternion.Euler(0, 180, 0));
+				GameObject checkP_bar3 = (GameObject)Instantiate(checkP_bar, setTmp3, Quaternion.Euler(0, 180, 0));
 				checkP_bar3.transform.parent = this.gameObject.transform;	
 				iTween.ScaleFrom(checkP_bar3.gameObject, iTween.Hash("x", 0.1f, "delay", 0.5f, "time", 2.5f));
 
@@ -182,13 +181,13 @@ public class nextButtonScript : MonoBehaviour {
 					Vector3 setTmp4 = setTmp3;
 					setTmp4.y-=1;
 
-					GameObject checkedPoint3; checkedPoint3 = (GameObject)Instantiate(checkedPoint, setTmp4, Quaternion.identity);
+					GameObject checkedPoint3 = (GameObject)Instantiate(checkedPoint, setTmp4, Quaternion.identity);
 					checkedPoint3.transform.parent = this.gameObject.transform;	
 					iTween.ScaleFrom(checkedPoint3.gameObject, iTween.Hash("x", 0.1f, "y", 0.1f, "z", 0.1f, "time", 2.5f, "delay", 0.5f));
 					
 					Vector3 setTmp5 = setTmp4;
 					setTmp5.z+=1.5f;
-					GameObject checkFlag4; checkFlag4 = (GameObject)Instantiate(checkFlag, setTmp5, Quaternion.identity);
+					GameObject checkFlag4 = (GameObject)Instantiate(checkFlag, setTmp5, Quaternion.identity);
 					checkFlag4.transform.parent = this.gameObject.transform;	
 					iTween.ScaleFrom(checkFlag4.gameObject, iTween.Hash("z", 0f, "time", 2.5f, "delay", 0.5f));
 

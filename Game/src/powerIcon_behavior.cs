@@ -26,7 +26,6 @@ public class powerIcon_behavior
 				Vector3 position = transform.position;
 				position.z += addZ;
 				transform.position = position;
-				hit = new RaycastHit();
 				if (Physics.Raycast(transform.position, Vector3.forward, out hit, 1)) { // if the wall is too near, do not move around.
 						addZ = 0;
 				}

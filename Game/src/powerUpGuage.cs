@@ -19,7 +19,6 @@ public class powerUpGuage
 		public virtual void whenGet(int itemNum)
 		{
 				RaycastHit hit;
-				hit = new RaycastHit();
 				Vector3 pos = new Vector3();
 				if (Physics.Raycast(transform.position, Vector3.forward, out hit, 23)) {
 						if (hit.transform.gameObject.tag == "powerupAnchor" || hit.transform.gameObject.tag == "powerupIcon") {

@@ -23,7 +23,6 @@ public class powericonAnchor_behavior
 				// A pickup is taken only when no power is active. powerBar destroys itself once
 				// powTime drops to 0.15, which frees the next pickup.
 				if (_firing.powTime <= 0) { // has no power now
-						hit = new RaycastHit();
 						if (Physics.Raycast(transform.position, Vector3.back, out hit, 1)) {
 								// Names end in "(Clone)" because pickups are instantiated from
 								// prefabs.

@@ -40,8 +40,7 @@ public class tekiMoving11 : MonoBehaviour
 	/// </summary>
 	public virtual void everyStep()
 	{
-		Hashtable moveTo11;
-		moveTo11 = iTween.Hash("time", defTimer - 0.05f, "space", Space.World, "easetype", iTween.EaseType.easeInOutBack);
+		Hashtable moveTo11 = iTween.Hash("time", defTimer - 0.05f, "space", Space.World, "easetype", iTween.EaseType.easeInOutBack);
 		if (turn < 0)
 		{
 			GameObject.FindWithTag("GameController").SendMessage("playSfx", 1);

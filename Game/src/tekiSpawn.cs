@@ -17,22 +17,13 @@ public class tekiSpawn : MonoBehaviour
 	}
 	public virtual void spawnTeki()
 	{
-		int saki;
-		saki = 0;
-		float genkairo;
-		genkairo = 0;
-		int anything;
-		anything = 0;
 		if (tekiData.Length < spawnNumber)
 		tekiData = new GameObject[spawnNumber];
 		for (int i = 0; i < spawnNumber; i++)
 		{
 			// Integer ranges give 8 x by 6 z, that is 48 cells. An enemy landing on a taken cell
 			// is destroyed and retried, so spawnNumber must stay at or below 48.
-			saki = UnityEngine.Random.Range(-4, 4);
-			anything = UnityEngine.Random.Range(6, 12);
-			genkairo = 0;
-			transform.position = new Vector3(saki, genkairo, anything);
+			transform.position = new Vector3(UnityEngine.Random.Range(-4, 4), 0, UnityEngine.Random.Range(6, 12));
 			GameObject teki2 = (GameObject)GameObject.Instantiate(tekiPrefab, transform.position, transform.rotation);
 			tekiData[i] = teki2;
 			for (int j = 0; j < i; j++)

@@ -269,10 +269,9 @@ public class teki_Behavior : MonoBehaviour {
             zunareru.z += Random.Range (-1.0f, 1.0f);
             spawner.transform.LookAt (zunareru);
             // 機雷スポーナーが真上に向かないように180度を中心に範囲制限
-            float clamledY;
             Vector3 dasere1 = spawner.transform.localEulerAngles;
             // Yaw is clamped to 145 to 215 degrees, about 35 degrees on each side of 180.
-            dasere1.y = clamledY = Mathf.Clamp (spawner.transform.localEulerAngles.y, 145.0f, 215.0f);
+            dasere1.y = Mathf.Clamp (spawner.transform.localEulerAngles.y, 145.0f, 215.0f);
             spawner.transform.localEulerAngles = dasere1;
             // A missing spawner child would throw here, and only wave2 reaches this line.
             tama.GetComponent<Rigidbody> ().velocity = spawner.transform.forward * speedZ; // ミサイルの発射方向取得

@@ -63,14 +63,10 @@ public class ufoDfndr_script : MonoBehaviour
 			// fallZ grows every frame, so the drop toward the player speeds up: after 10 frames
 			// the step is 0.05 units a frame.
 			fallZ += 0.005F;
-			var _fallZ = transform.position.z - fallZ;
-			var _localVar25 = transform.position;
-			_localVar25.z = _fallZ;
-			transform.position = _localVar25;
-			var _fallX = transform.position.x + fallX;
-			var _localVar26 = transform.position;
-			_localVar26.x = _fallX;
-			transform.position = _localVar26;
+			var pos = transform.position;
+			pos.z -= fallZ;
+			pos.x += fallX;
+			transform.position = pos;
 			AlreadyOnFire = true;
 		}
 		if (kamikaze)
@@ -78,10 +74,9 @@ public class ufoDfndr_script : MonoBehaviour
 			// The dive speeds up faster than a wing-hit fall (0.008 against 0.005 per frame), and
 			// moveX_kami steers toward the player's x by 0.004 per frame.
 			fallZ_kami += 0.008F;
-			var _fallZ = transform.position.z - fallZ_kami;
-			var _localVar25 = transform.position;
-			_localVar25.z = _fallZ;
-			transform.position = _localVar25;
+			var pos = transform.position;
+			pos.z -= fallZ_kami;
+			transform.position = pos;
 			if (transform.position.x > player.transform.position.x)
 			{
 				moveX_kami -= 0.004F;
@@ -90,10 +85,9 @@ public class ufoDfndr_script : MonoBehaviour
 			{
 				moveX_kami += 0.004F;
 			}
-			var _moveX = transform.position.x + moveX_kami;
-			var _localVar26 = transform.position;
-			_localVar26.x = _moveX;
-			transform.position = _localVar26;
+			pos = transform.position;
+			pos.x += moveX_kami;
+			transform.position = pos;
 		}
 		legTimer -= Time.deltaTime;
 		if (legTimer <= 0)
@@ -207,15 +201,13 @@ public class ufoDfndr_script : MonoBehaviour
 		antiMiss.x += UnityEngine.Random.Range(-3.0f, 3.0f);
 		antiMiss.z += UnityEngine.Random.Range(-2.0f, 2.0f);
 		child.LookAt(antiMiss);
-		GameObject newBullet;
 		// The aim is limited to yaw 120–240, so bullets only leave within a cone around 180
 		// degrees.
 		var remoteLook = Mathf.Clamp(child.transform.localEulerAngles.y, 120, 240);
-		var _localVar31 = child.transform.localEulerAngles;
-		var _localVar32 = _localVar31;
-		_localVar32.y = remoteLook;
-		child.transform.localEulerAngles = _localVar32;
-		newBullet = (GameObject)Instantiate(bulletPrefab, fireSpawner.transform.position, child.rotation);
+		var aim = child.transform.localEulerAngles;
+		aim.y = remoteLook;
+		child.transform.localEulerAngles = aim;
+		GameObject newBullet = (GameObject)Instantiate(bulletPrefab, fireSpawner.transform.position, child.rotation);
 		newBullet.GetComponent<Rigidbody>().velocity = child.transform.forward * 10;
 		Destroy(newBullet, 5);
 	}
@@ -315,7 +307,7 @@ public class ufoDfndr_script : MonoBehaviour
 			// Hitting the back trigger sends the enemy back to z 23 and clears all fall and dive
 			// state, so it returns as a normal enemy.
 			rePos.z = 23;
-			transform.position = new Vector3(rePos.x, rePos.y, rePos.z);
+			transform.position = rePos;
 			onFire = false;
 			AlreadyOnFire = false;
 			fallZ = 0;
@@ -334,46 +326,36 @@ public class ufoDfndr_script : MonoBehaviour
 		{
 			if (typedchildPart.tag == "leg1")
 			{
-				var resetpos = -0.2348995F;
-				var _localVar33 = typedchildPart.localPosition;
-				var _localVar34 = _localVar33;
-				_localVar34.z = resetpos;
-				typedchildPart.localPosition = _localVar34;
+				var resetpos = typedchildPart.localPosition;
+				resetpos.z = -0.2348995F;
+				typedchildPart.localPosition = resetpos;
 			}
 			if (typedchildPart.tag == "leg2")
 			{
-				var resetpos = 0.01710033F;
-				var _localVar33 = typedchildPart.localPosition;
-				var _localVar34 = _localVar33;
-				_localVar34.z = resetpos;
-				typedchildPart.localPosition = _localVar34;
+				var resetpos = typedchildPart.localPosition;
+				resetpos.z = 0.01710033F;
+				typedchildPart.localPosition = resetpos;
 			}
 			if (typedchildPart.tag == "leg3")
 			{
-				var resetpos = 0.3078003F;
-				var _localVar33 = typedchildPart.localPosition;
-				var _localVar34 = _localVar33;
-				_localVar34.z = resetpos;
-				typedchildPart.localPosition = _localVar34;
+				var resetpos = typedchildPart.localPosition;
+				resetpos.z = 0.3078003F;
+				typedchildPart.localPosition = resetpos;
 			}
 		}
 		if (transform.name == "teki_smallBird(Clone)")
 		{
 			if (typedchildPart.tag == "leg1")
 			{
-				var resetpos = -0.2349014F;
-				var _localVar33 = typedchildPart.localPosition;
-				var _localVar34 = _localVar33;
-				_localVar34.z = resetpos;
-				typedchildPart.localPosition = _localVar34;
+				var resetpos = typedchildPart.localPosition;
+				resetpos.z = -0.2349014F;
+				typedchildPart.localPosition = resetpos;
 			}
 			if (typedchildPart.tag == "leg2")
 			{
-				var resetpos = -0.064F;
-				var _localVar33 = typedchildPart.localPosition;
-				var _localVar34 = _localVar33;
-				_localVar34.z = resetpos;
-				typedchildPart.localPosition = _localVar34;
+				var resetpos = typedchildPart.localPosition;
+				resetpos.z = -0.064F;
+				typedchildPart.localPosition = resetpos;
 			}
 		}
 	}
