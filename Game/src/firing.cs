@@ -6,7 +6,7 @@ public class firing : MonoBehaviour
 	public GameObject shotSpawn;
 	public GameObject shotSpawn2;
 	public GameObject[] bulletPrefab;
-	float doSomething;
+	float sinceShot;
 	
 	public	float shotSpeed;
 	public	float powTime;
@@ -36,7 +36,7 @@ public class firing : MonoBehaviour
 
 	public virtual void Start ()
 	{	
-		doSomething =0;
+		sinceShot =0;
 		shotSpeed=0.6f;
 		powTime=0;
 		gunNum=1;
@@ -74,7 +74,7 @@ public class firing : MonoBehaviour
 			if(upGradeRank == 1)shotSpeed=0.45f;
 		}
 	
-		doSomething +=Time.deltaTime;
+		sinceShot +=Time.deltaTime;
 
 		//droid operation on v-rot=============================
 	int i=0;
@@ -115,31 +115,31 @@ public class firing : MonoBehaviour
 			// Single shots are capped by the number of player bullets alive: 3 by default, 4, 5 or
 			// 9 by rank.
 			int tamaNum=GameObject.FindGameObjectsWithTag("bullet").Length;
-			int big =3;
-			if(upGradeRank==3)big=9;
-			if(upGradeRank==2)big=5;
-			if(upGradeRank==1)big=4;
-			if(tamaNum >=big)okFire=false;//„Éî„É≠„Éî„É≠ÂºæÂà∂Èôê chance10‚Üë
+			int maxBullets =3;
+			if(upGradeRank==3)maxBullets=9;
+			if(upGradeRank==2)maxBullets=5;
+			if(upGradeRank==1)maxBullets=4;
+			if(tamaNum >=maxBullets)okFire=false;//„Éî„É≠„Éî„É≠ÂºæÂà∂Èôê chance10‚Üë
 }
 
 	// Minimum seconds between shots: 0.3 base, 0.45 for spread, 0.25 at ranks 1 and 3, halved for
 	// rapid, e.g. 0.125 at rank 1.
-	float fireRND=0.3f;//oikomi
+	float fireInterval=0.3f;//oikomi
 	int tamaSpeed=14;
-	if(gunNum==3)fireRND=0.45f;
+	if(gunNum==3)fireInterval=0.45f;
 	if(upGradeRank == 1 || upGradeRank ==3){
-		fireRND=0.25f;tamaSpeed=17;
+		fireInterval=0.25f;tamaSpeed=17;
 		}//ÊâìÊÆµÂ¢ó
 	if(gunNum==2){
-		fireRND=fireRND/2;tamaSpeed=17;
+		fireInterval=fireInterval/2;tamaSpeed=17;
 		}
 	
 		// doFire stays set until a shot actually goes out, so a request held off by the countdown
 		// fires later.
-		if (okFire && doSomething >=fireRND && holdTime < 0.3f ) doFire=true;
+		if (okFire && sinceShot >=fireInterval && holdTime < 0.3f ) doFire=true;
 		
 		if (!_me_collision.deadFlag && doFire && !GameObject.FindWithTag ("button")){	
-		doSomething=0;
+		sinceShot=0;
 		
 		// Returns after the cooldown reset and before clearing okFire, so a request made before
 		// the start countdown fires once the game begins.

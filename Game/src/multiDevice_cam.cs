@@ -10,11 +10,11 @@ public GameObject leftObj;
 		float setTestWidth = (float)Screen.width / 1136;
 
 		Camera.main.orthographicSize= 20;
-		float leftP_y = 200f;
+		float leftP_x = 200f;
 		// Zooms in by 0.05 each pass until leftObj's screen x drops to the threshold. The position
 		// is read before each shrink, so the loop runs one step past it.
-		while(leftP_y > 50*setTestWidth){
-			leftP_y = GetComponent<Camera>().WorldToScreenPoint(leftObj.transform.position).x;
+		while(leftP_x > 50*setTestWidth){
+			leftP_x = GetComponent<Camera>().WorldToScreenPoint(leftObj.transform.position).x;
 			Camera.main.orthographicSize-= 0.05f;
 		}
 	}

@@ -95,14 +95,13 @@ public class teki1_armyMoving
 				}
 						 };
 				iTween.Stab(gameObject, hash);
-				// art is the number of enemies destroyed.
-				int art = _GameController.howmanySpawned - _GameController.howmanyLeft;
+				int destroyed = _GameController.howmanySpawned - _GameController.howmanyLeft;
 				// Fewer enemies give faster steps: 10 left gives 0.6 s, and 20 or more gives 1.2
 				// s.
 				float speed = Mathf.Clamp(_GameController.howmanyLeft * 0.06f, 0, 1.2f);
 				stepSpeed = speed;
 				// The sideways base grows 0.005 per kill, capped at 0.4 from 20 kills onward.
-				armyLR = rightOrLeft * Mathf.Clamp(0.3f + (art * 0.005f), 0.3f, 0.4f);
+				armyLR = rightOrLeft * Mathf.Clamp(0.3f + (destroyed * 0.005f), 0.3f, 0.4f);
 				if (zensin > 0) {
 						// Advances 1 unit toward -z instead of sideways, then clears the pending
 						// advance.
@@ -123,7 +122,7 @@ public class teki1_armyMoving
 								"time",
 								stepSpeed / 2,
 								"x",
-								armyLR + art / 75f * rightOrLeft
+								armyLR + destroyed / 75f * rightOrLeft
 						}));
 				}
 				nowSpeed = stepSpeed;

@@ -77,12 +77,12 @@ public class teki_Behavior : MonoBehaviour {
         // Base chance of firing: with 3 enemies left, rndMax is 200 + 3*80 = 440, so more
         // survivors means each one fires less often.
         rndMax = 200 + (_GameController.howmanyLeft * 80);
-        int spawned = _GameController.howmanySpawned - _GameController.howmanyLeft;
+        int killed = _GameController.howmanySpawned - _GameController.howmanyLeft;
         // In wave2 the rate depends on kills instead: after 10 kills rndMax is 2000 - 500 = 1500.
         // Past 40 kills it reaches zero or below, and Random.Range then returns the lower bound 0,
         // so every frame passes the rnd < shotStart check.
         if(GameObject.FindWithTag("gen").name == "wave2(Clone)")
-            rndMax = 2000 - (spawned * 50);
+            rndMax = 2000 - (killed * 50);
 
         // When lined up with the player on X the rate rises by half: 440 becomes 293.
         if(distanceX < 3)
@@ -307,9 +307,9 @@ public class teki_Behavior : MonoBehaviour {
                                                              this.transform.position.z + Random.Range(-0.4f, 0.2f));
     
             GameObject hahen = Instantiate (hahenPrefab, bulletPos, Quaternion.identity) as GameObject;
-            float explorerYluck = Random.Range(0.3f, 0.4f);
+            float explorerXluck = Random.Range(0.3f, 0.4f);
             float explorerZluck = Random.Range(0.2f, 0.3f);
-            hahen.transform.localScale = new Vector3 (explorerYluck,
+            hahen.transform.localScale = new Vector3 (explorerXluck,
                                                      hahen.transform.localScale.y,
                                                      explorerZluck);
             iTween.MoveBy (hahen.gameObject, iTween.Hash ("z", 5.0f,

@@ -63,8 +63,8 @@ public class ufo_damaging : MonoBehaviour
 		SendMessage("kamigazeOn", SendMessageOptions.DontRequireReceiver);
 		hitXYZ.y += 0.5F;
 		hitXYZ.z -= 0.2F;
-		var gentei = (GameObject)Instantiate(hitEffect, hitXYZ, transform.rotation);
-		gentei.transform.parent = gameObject.transform;
+		var hit = (GameObject)Instantiate(hitEffect, hitXYZ, transform.rotation);
+		hit.transform.parent = gameObject.transform;
 		iTween.ShakeRotation(gameObject, iTween.Hash("y", 10));
 	}
 	public virtual void destroying()
@@ -103,7 +103,7 @@ public class ufo_damaging : MonoBehaviour
 	{
 		hitXYZ.y += 0.3F;
 		hitXYZ.z -= 0.5F;
-		var gentei = (GameObject)Instantiate(hitEffect, hitXYZ, transform.rotation);
-		gentei.transform.parent = gameObject.transform;
+		var hit = (GameObject)Instantiate(hitEffect, hitXYZ, transform.rotation);
+		hit.transform.parent = gameObject.transform;
 	}
 }
