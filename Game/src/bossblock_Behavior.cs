@@ -80,9 +80,9 @@ public class bossblock_Behavior : MonoBehaviour
 		// frame rate.
 		int rndMax = 1000;
 		int fireRnd=Random.Range (0, rndMax);
-		if(fireRnd < 1  && _GameController.grandTime>1f){//grandtime„ÄÅ„ÄÅ3 2 1GO!"ÂæÖ„Å°„Å†„Å£„Åü„Çâ„Éó„É≠„Éà„Çø„Ç§„ÉóÁ¥ó
+		if(fireRnd < 1  && _GameController.grandTime>1f){//grandtime、、3 2 1GO!"待ちだったらプロトタイプ紗
 			// Holds fire when something lies within 0.5 in front along -z.
-			if (!Physics.Raycast(transform.position, -Vector3.forward, 0.5f) )firing();//Ê≠£Èù¢„Å´Êïµ„Åå„ÅÑ„Åü„Çâ
+			if (!Physics.Raycast(transform.position, -Vector3.forward, 0.5f) )firing();//正面に敵がいたら
 		}
 		
 		// Breaks once hits exceed the spare count; the more items already on board, the wider the
@@ -174,12 +174,12 @@ public class bossblock_Behavior : MonoBehaviour
 	
 	 public virtual void firing ()
  	{
-		if (bossDied == true) return;//ÊíÉÁÑ°„Åó
+		if (bossDied == true) return;//撃無し
 		
 		// Integer maths: timeGap 0..59 gives -5, 60..119 gives -10; the clamp keeps speed at least
 		// 7 toward -z.
 		int speedo = -(GameController.timeGap/60+1)*5;
-		if (speedo > -7) speedo = -7;//Êúâ‰ª£bossÂº±„Çâ„Åó„ÅÑ                  «√«√ﬁﬂÖ§∑§ﬂ§§ªÿ
+		if (speedo > -7) speedo = -7;//有代boss弱らしい
 		Vector3 bulPos =new Vector3(transform.position.x  + Random.Range(-0.2f, 0.2f), transform.position.y, transform.position.z + Random.Range(-0.2f, 0.2f));	
 		GameObject bullet= (GameObject)Instantiate (bulletPrefab, bulPos, Quaternion.identity);				
 			bullet.GetComponent<Rigidbody>().velocity =new Vector3(0,0,speedo);

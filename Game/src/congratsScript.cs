@@ -28,19 +28,19 @@ public class congratsScript : MonoBehaviour {
 		_me_collision=(me_collision)GameObject.FindWithTag("Player").GetComponent(typeof(me_collision));
 
 		timer=0;
-		//congratsÂëº„Å∂ÊôÇ„Å´„Å†„ÅëBlaster_Upgraded!
+		//congrats呼ぶ時にだけBlaster_Upgraded!
 	}
 
 	public virtual void Start ()
 	{
 		// Clearing the stage resets continues and wave progress so a replay starts from the first
 		// wave.
-		GameController.continueTimes = 0;//continue‰∏çÂèØ
-		GameController.lastWave=0;//ÂâçÂ§ú‰ΩúÊàê
+		GameController.continueTimes = 0;//continue不可
+		GameController.lastWave=0;//前夜作成
 		_GameController.waveNum=0;
 		// The upgrade key steps 0 to 5621 to 8337 on each clear; the 5621 check runs before the 0
 		// check so one Start advances only one step.
-		if (!PlayerPrefs.HasKey("upgrade")) PlayerPrefs.SetInt("upgrade", 0);//Èö†„Åó„Ç≠„Éº
+		if (!PlayerPrefs.HasKey("upgrade")) PlayerPrefs.SetInt("upgrade", 0);//隠しキー
 		if (PlayerPrefs.GetInt("upgrade") == 5621) PlayerPrefs.SetInt("upgrade", 8337);
 		if (PlayerPrefs.GetInt("upgrade") == 0) PlayerPrefs.SetInt("upgrade", 5621);
 		
@@ -72,8 +72,8 @@ public class congratsScript : MonoBehaviour {
 		}
 		
 		if(goMenu){
-			GameController.continueTimes=0;//continue‰∏çÂèØ
-			GameController.lastWave=0;//ÂâçÂ§ú‰ΩúÊàê
+			GameController.continueTimes=0;//continue不可
+			GameController.lastWave=0;//前夜作成
 			_GameController.waveNum=0;
 			// Reloading the current scene returns to the menu state.
 			Application.LoadLevel(Application.loadedLevel);

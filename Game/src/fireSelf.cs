@@ -6,10 +6,10 @@ public class fireSelf : MonoBehaviour
 	public GameObject hitPrefab;
 	public int gunNum;
 	
-public virtual void OnCollisionEnter(Collision hitObj){//„Ç¢„Éê„Çø„Éº„Åß„ÇÇÈ£õ„Å∂
+public virtual void OnCollisionEnter(Collision hitObj){//アバターでも飛ぶ
 }
 
-    //Êïµ„Å´ÂΩì‰ª•-Ë¶ö„ÅàÊõ∏ÂèØ
+    //敵に当以-覚え書可
     public virtual void OnTriggerEnter (Collider hitTrg)
     {
 		// Wings forward damage to their parent; other hit targets take ApplyDamage directly.
@@ -36,7 +36,7 @@ public virtual void OnCollisionEnter(Collision hitObj){//„Ç¢„Éê„Çø�
 		}
 		
 		// Bullets are removed when they reach the ceiling.
-		if (hitTrg.gameObject.tag == "tenjo") {//ok bullet destory „ÅØÂäπ„Åã„Å™„ÅÑ
+		if (hitTrg.gameObject.tag == "tenjo") {//ok bullet destory は効かない
 			Destroy (this.gameObject);
 		}
     }

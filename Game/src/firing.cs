@@ -59,18 +59,18 @@ public class firing : MonoBehaviour
 		if (pauseMenu.pauseFlag) return;
 		
 		//oikomi
-		if (powTime>0 && GameObject.FindWithTag ("button")==null) {//ok„Åî„Åæ„Åã„Åó chance30‚Üë
+		if (powTime>0 && GameObject.FindWithTag ("button")==null) {//okごまかし chance30↑
 			if (_me_collision.deadFlag)return;
 			powTime-=Time.deltaTime;
 			GameObject powerbar =GameObject.FindWithTag ("powerbar");
 			if(powerbar){
 				if(powerbar.name=="POWERBAR1(Clone)"){ shotSpeed=0.3f; gunNum=2;}
-				if(powerbar.name=="POWERBAR2(Clone)"){ shotSpeed=0.6f; gunNum=3;}//ok„Åä„ÅáÁ¢∫Ë™ç chance10
+				if(powerbar.name=="POWERBAR2(Clone)"){ shotSpeed=0.6f; gunNum=3;}//okおぇ確認 chance10
 			}
 		}else{
 			if (_me_collision.deadFlag)return;
 			// Without power time, the gun falls back to single shots, faster at rank 1.
-			shotSpeed=0.6f; gunNum=1;	//probe-„ÅÆÊôÇ·Ω§√ﬁ∞∞≥∞≤º´∑
+			shotSpeed=0.6f; gunNum=1;	//probe-の時
 			if(upGradeRank == 1)shotSpeed=0.45f;
 		}
 	
@@ -119,7 +119,7 @@ public class firing : MonoBehaviour
 			if(upGradeRank==3)maxBullets=9;
 			if(upGradeRank==2)maxBullets=5;
 			if(upGradeRank==1)maxBullets=4;
-			if(tamaNum >=maxBullets)okFire=false;//„Éî„É≠„Éî„É≠ÂºæÂà∂Èôê chance10‚Üë
+			if(tamaNum >=maxBullets)okFire=false;//ピロピロ弾制限 chance10↑
 }
 
 	// Minimum seconds between shots: 0.3 base, 0.45 for spread, 0.25 at ranks 1 and 3, halved for
@@ -129,7 +129,7 @@ public class firing : MonoBehaviour
 	if(gunNum==3)fireInterval=0.45f;
 	if(upGradeRank == 1 || upGradeRank ==3){
 		fireInterval=0.25f;tamaSpeed=17;
-		}//ÊâìÊÆµÂ¢ó
+		}//打段増
 	if(gunNum==2){
 		fireInterval=fireInterval/2;tamaSpeed=17;
 		}
